@@ -25,6 +25,10 @@ namespace KNmParcfBD.Tests {
             Xunit.Assert.Equal(0, cliente.ProgramLogin(new object[] { Usuario, Clave }, out datos, out error));
             return cliente;
         }
+        public void Reabrir(string clave) {
+            Host.Close();
+            Host = AppServer.Servicio.Abrir(Puerto, Usuario, clave);
+        }
         public void Dispose() {
             Host.Close();
         }
