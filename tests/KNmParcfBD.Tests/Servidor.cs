@@ -14,6 +14,9 @@ namespace KNmParcfBD.Tests {
             Host = AppServer.Servicio.Abrir(Puerto, Usuario, Clave);
         }
         public KNmParcf Cliente() {
+            // Mono's net.tcp listener loses a connection that comes while it still closes the session before it
+            // (seen as a hang in the client's first call): give that close time to end.
+            System.Threading.Thread.Sleep(200);
             KNmParcf cliente = new KNmParcf();
             cliente.Set_Appserver("127.0.0.1:" + Puerto, "KNmParcf");
             return cliente;
