@@ -8,6 +8,7 @@ namespace KNmParcfBD {
     public partial class KNmParcf : IKNmParcf, Midas.IAppServer, System.IDisposable {
         private string Message="El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
         public object AS_ApplyUpdates(string ProviderName, object Delta, int MaxErrors, out int ErrorCount, ref object OwnerData) {
+            System.Diagnostics.Stopwatch reloj = System.Diagnostics.Stopwatch.StartNew();
             try {
                 object rt;
                 rt = com.AS_ApplyUpdates(ProviderName,Delta,MaxErrors,out  ErrorCount,ref OwnerData);
@@ -28,8 +29,13 @@ namespace KNmParcfBD {
                 }
                 return rt1;
             }
-            catch(System.TimeoutException) {
+            catch(System.TimeoutException e) {
+                // No reply in the whole wait: the server may have applied the Delta, so it is not sent again (a sooner timeout is a dropped connection, as Mono reports one).
+                bool vencido = reloj.Elapsed >= (com as System.ServiceModel.IContextChannel).OperationTimeout;
                 InicializaServer();
+                if (vencido) {
+                    throw new System.Runtime.InteropServices.COMException(e.GetType().FullName + Message);
+                }
                 object rt2;
                 rt2 = com.AS_ApplyUpdates(ProviderName,Delta,MaxErrors,out  ErrorCount,ref OwnerData);
                 if (rt2 == null) {
@@ -339,6 +345,7 @@ namespace KNmParcfBD {
             }
         }
         public int EjecutarSQL(object pDataIN, out object pDataOUT, out string pStError) {
+            System.Diagnostics.Stopwatch reloj = System.Diagnostics.Stopwatch.StartNew();
             try {
                 object[] pDataINVar = (object[])pDataIN;
                 object[] dataout;
@@ -360,9 +367,15 @@ namespace KNmParcfBD {
                 pDataOUT = dataout;
                 return _rtn;
             }
-            catch (System.TimeoutException)
+            catch (System.TimeoutException e)
             {
+                // No reply in the whole wait: the server may have executed the statement, so it is not sent again (a sooner timeout is a dropped connection, as Mono reports one).
+                bool vencido = reloj.Elapsed >= (com as System.ServiceModel.IContextChannel).OperationTimeout;
                 InicializaServer();
+                if (vencido)
+                {
+                    throw new System.Runtime.InteropServices.COMException(e.GetType().FullName + "  " + Message);
+                }
                 object[] pDataINVar = (object[])pDataIN;
                 object[] dataout;
                 int _rtn;

@@ -161,6 +161,39 @@ namespace KNmParcfBD.Tests {
         }
 
         [Fact]
+        public void Si_vence_el_tiempo_no_envia_de_nuevo_el_SQL_ni_el_Delta() {
+            using (KNmParcf cliente = servidor.Conectado()) {
+                Sql(cliente, "CREATE TABLE T_LENTA(ID, NOMBRE)");
+                Sql(cliente, "CREATE TABLE T_CIEN(N)");
+                Sql(cliente, "WITH RECURSIVE c(n) AS (SELECT 1 UNION ALL SELECT n + 1 FROM c WHERE n < 100) INSERT INTO T_CIEN SELECT n FROM c");
+                // The server takes longer to add a row to T_LENTA than the client waits for its answer.
+                Sql(cliente, "CREATE TRIGGER T_LENTA_LENTO AFTER INSERT ON T_LENTA BEGIN SELECT count(*) FROM T_CIEN a, T_CIEN b, T_CIEN c, T_CIEN d; END");
+                System.Action esperarPoco = () => ((System.ServiceModel.IContextChannel)typeof(KNmParcf).GetField("com",
+                    System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(cliente)).OperationTimeout = System.TimeSpan.FromSeconds(0.3);
+                esperarPoco();
+                object datos;
+                string error;
+                Assert.Throws<System.Runtime.InteropServices.COMException>(() => cliente.EjecutarSQL(new object[] { "INSERT INTO T_LENTA VALUES (1, 'uno')" }, out datos, out error));
+                System.Data.DataTable delta = new System.Data.DataTable("T_LENTA");
+                delta.Columns.Add("ID", typeof(long));
+                delta.Rows.Add(2L);
+                System.IO.MemoryStream paquete = new System.IO.MemoryStream();
+                delta.WriteXml(paquete, System.Data.XmlWriteMode.WriteSchema);
+                int errores;
+                object propio = "propio";
+                esperarPoco();
+                Assert.Throws<System.Runtime.InteropServices.COMException>(() => cliente.AS_ApplyUpdates("T_LENTA", paquete.ToArray(), 0, out errores, ref propio));
+                // The server adds the Delta's row a while after the client stopped waiting.
+                object[] filas = Sql(cliente, "SELECT ID FROM T_LENTA ORDER BY ID");
+                for (int vuelta = 0; vuelta < 50 && filas.Length < 2; vuelta++) {
+                    System.Threading.Thread.Sleep(100);
+                    filas = Sql(cliente, "SELECT ID FROM T_LENTA ORDER BY ID");
+                }
+                Assert.Equal(new object[] { new object[] { 1L }, new object[] { 2L } }, filas);
+            }
+        }
+
+        [Fact]
         public void Dispose_cierra_el_canal() {
             KNmParcf cliente = servidor.Conectado();
             cliente.Dispose();
