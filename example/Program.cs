@@ -12,6 +12,7 @@ public static class Program {
             System.Console.WriteLine(conexion.BuscarFechaServidor());
             if (conexion.EjecutarSQL(new object[] { args[4] }, out datos, out error) == 1) {
                 System.Console.WriteLine(error);
+                return 1;
             }
             foreach (object[] fila in (object[])datos) {
                 System.Console.WriteLine(string.Join(" | ", fila));
