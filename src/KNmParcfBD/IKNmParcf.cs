@@ -7,7 +7,7 @@ namespace KNmParcfBD
     [ComVisible(true)]
     public interface IKNmParcf
     {
-		void Set_Appserver(string valueA, string valueB);
+		void Set_Appserver(string servidor, string servicio);
 		int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
 		int Generic(object pDataIN, out object pDataOUT);
 		DateTime BuscarFechaServidor();

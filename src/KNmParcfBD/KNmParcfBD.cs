@@ -388,10 +388,10 @@ namespace KNmParcfBD {
                 throw new System.Runtime.InteropServices.COMException(e.GetType().FullName + "  " + e.Message);
             }
         }
-        private string g_valueA;
-        private string g_valueB;
+        private string g_servidor;
+        private string g_servicio;
         private void InicializaServer() {
-            Set_Appserver(g_valueA,g_valueB);
+            Set_Appserver(g_servidor,g_servicio);
             if (ProgramLogin(g_data_in,out g_data_out,out g_Txterror) == 1)
             {
                 throw new System.Runtime.InteropServices.COMException(g_Txterror);
@@ -399,10 +399,10 @@ namespace KNmParcfBD {
         }
         public KNmParcf() {
         }
-        public void Set_Appserver(string valueA, string valueB) {
-            g_valueA = valueA;
-            g_valueB = valueB;
-            KactusDiscovery.ServiceWrapper<KNmParcfBD.ServiceReference.IAppServerWcfService> _Service = new KactusDiscovery.ServiceWrapper<KNmParcfBD.ServiceReference.IAppServerWcfService>(valueA,valueB);
+        public void Set_Appserver(string servidor, string servicio) {
+            g_servidor = servidor;
+            g_servicio = servicio;
+            KactusDiscovery.ServiceWrapper<KNmParcfBD.ServiceReference.IAppServerWcfService> _Service = new KactusDiscovery.ServiceWrapper<KNmParcfBD.ServiceReference.IAppServerWcfService>(servidor,servicio);
             com = _Service.Channel;
         }
         private void OnChannelFaulted(object sender, System.EventArgs e) {
