@@ -309,9 +309,7 @@ namespace KNmParcfBD {
         public int GenerarRMT(object pDataIN) {
             try {
                 object[] pDataINVar = (object[])pDataIN;
-                int _rtn;
-                _rtn = com.GenerarRMT(pDataINVar);
-                return _rtn;
+                return com.GenerarRMT(pDataINVar);
             }
             catch(System.ServiceModel.FaultException e) {
                 throw new System.Runtime.InteropServices.COMException(e.Message);
@@ -402,8 +400,7 @@ namespace KNmParcfBD {
         public void Set_Appserver(string servidor, string servicio) {
             g_servidor = servidor;
             g_servicio = servicio;
-            KactusDiscovery.ServiceWrapper<KNmParcfBD.ServiceReference.IAppServerWcfService> _Service = new KactusDiscovery.ServiceWrapper<KNmParcfBD.ServiceReference.IAppServerWcfService>(servidor,servicio);
-            com = _Service.Channel;
+            com = new KactusDiscovery.ServiceWrapper<KNmParcfBD.ServiceReference.IAppServerWcfService>(servidor,servicio).Channel;
         }
         private void OnChannelFaulted(object sender, System.EventArgs e) {
         }
