@@ -57,7 +57,7 @@ namespace KNmParcfBD {
                 Params = "";
             }
             object[] valores; 
-            if ((Params is object[]) && !(Params is System.DBNull))
+            if (Params is object[])
             {
                 valores = (object[])Params;
             }
