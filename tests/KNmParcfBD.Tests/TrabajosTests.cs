@@ -18,6 +18,11 @@ namespace KNmParcfBD.Tests {
             tabla.ReadXml(new System.IO.MemoryStream((byte[])paquete));
             return tabla;
         }
+        private static byte[] Paquete(System.Data.DataTable tabla) {
+            System.IO.MemoryStream paquete = new System.IO.MemoryStream();
+            tabla.WriteXml(paquete, System.Data.XmlWriteMode.WriteSchema);
+            return paquete.ToArray();
+        }
 
         [Fact]
         public void Generic_devuelve_el_arreglo_y_DBNull_va_como_vacio() {
@@ -80,20 +85,16 @@ namespace KNmParcfBD.Tests {
                 delta.Columns.Add("NOMBRE", typeof(string));
                 delta.Rows.Add(1L, "uno");
                 delta.Rows.Add(2L, "dos");
-                System.IO.MemoryStream paquete = new System.IO.MemoryStream();
-                delta.WriteXml(paquete, System.Data.XmlWriteMode.WriteSchema);
                 int errores;
                 object propio = "propio";
-                Assert.Equal(System.DBNull.Value, cliente.AS_ApplyUpdates("T_DELTA", paquete.ToArray(), 0, out errores, ref propio));
+                Assert.Equal(System.DBNull.Value, cliente.AS_ApplyUpdates("T_DELTA", Paquete(delta), 0, out errores, ref propio));
                 Assert.Equal(0, errores);
                 object parametros = System.DBNull.Value;
                 int cuantos;
                 cliente.AS_GetRecords("T_DELTA", -1, out cuantos, 0, "", ref parametros, ref propio);
                 Assert.Equal(2, cuantos);
                 delta.Rows.RemoveAt(0);
-                paquete = new System.IO.MemoryStream();
-                delta.WriteXml(paquete, System.Data.XmlWriteMode.WriteSchema);
-                Assert.Contains("UNIQUE", (string)cliente.AS_ApplyUpdates("T_DELTA", paquete.ToArray(), 0, out errores, ref propio));
+                Assert.Contains("UNIQUE", (string)cliente.AS_ApplyUpdates("T_DELTA", Paquete(delta), 0, out errores, ref propio));
                 Assert.Equal(1, errores);
             }
         }
@@ -177,12 +178,10 @@ namespace KNmParcfBD.Tests {
                 System.Data.DataTable delta = new System.Data.DataTable("T_LENTA");
                 delta.Columns.Add("ID", typeof(long));
                 delta.Rows.Add(2L);
-                System.IO.MemoryStream paquete = new System.IO.MemoryStream();
-                delta.WriteXml(paquete, System.Data.XmlWriteMode.WriteSchema);
                 int errores;
                 object propio = "propio";
                 esperarPoco();
-                Assert.Throws<System.Runtime.InteropServices.COMException>(() => cliente.AS_ApplyUpdates("T_LENTA", paquete.ToArray(), 0, out errores, ref propio));
+                Assert.Throws<System.Runtime.InteropServices.COMException>(() => cliente.AS_ApplyUpdates("T_LENTA", Paquete(delta), 0, out errores, ref propio));
                 // The server adds the Delta's row a while after the client stopped waiting.
                 object[] filas = Sql(cliente, "SELECT ID FROM T_LENTA ORDER BY ID");
                 for (int vuelta = 0; vuelta < 50 && filas.Length < 2; vuelta++) {
